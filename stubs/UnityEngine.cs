@@ -31,7 +31,7 @@ namespace UnityEngine
 			clone.transform.localScale = source.transform.localScale;
 			clone.transform.position = position;
 			foreach (Component component in source.components)
-				clone.Add (component.CloneFor (clone));
+				clone.Add (component.Clone ());
 			return clone;
 		}
 
@@ -80,7 +80,7 @@ namespace UnityEngine
 		public GameObject gameObject;
 		public Transform transform { get { return gameObject.transform; } }
 		public T GetComponent<T> () { return gameObject.GetComponent<T> (); }
-		internal virtual Component CloneFor (GameObject owner) { return (Component)MemberwiseClone (); }
+		internal virtual Component Clone () { return (Component)MemberwiseClone (); }
 	}
 
 	public class Transform : Component
@@ -104,9 +104,9 @@ namespace UnityEngine
 		}
 		public void CancelInvoke () { invocations.Clear (); }
 
-		internal override Component CloneFor (GameObject owner)
+		internal override Component Clone ()
 		{
-			MonoBehaviour clone = (MonoBehaviour)base.CloneFor (owner);
+			MonoBehaviour clone = (MonoBehaviour)base.Clone ();
 			clone.started = false;
 			clone.invocations = new List<Invocation> ();
 			return clone;
@@ -354,9 +354,10 @@ namespace UnityEngine
 			char[][] cells = Enumerable.Range (0, rows).Select (r => new string (' ', columns).ToCharArray ()).ToArray ();
 			IEnumerable<SpriteRenderer> shown = scene.Where (g => g.active).Select (g => g.GetComponent<SpriteRenderer> ()).Where (r => r != null && r.enabled);
 			foreach (SpriteRenderer renderer in shown.OrderByDescending (r => r.bounds.size.x * r.bounds.size.y)) {
+				Bounds box = renderer.bounds;
 				for (int row = 0; row < rows; row++) {
 					for (int column = 0; column < columns; column++) {
-						if (Holds (renderer.bounds, -3.02f + 0.36f * column, 4.62f - 0.36f * row, 1e-4f))
+						if (Holds (box, -3.02f + 0.36f * column, 4.62f - 0.36f * row, 1e-4f))
 							cells [row] [column] = renderer.sprite.name [0];
 					}
 				}
