@@ -673,8 +673,8 @@ public class Manager : MonoBehaviour {
 	public void goCircle()
 	{
 		// Checks the rotated cells before switching id. If blocked, shifts one column left and
-		// retries the rotation; when the shifted spot is also blocked, it undoes the shift and
-		// cancels.
+		// retries the rotation; when the shifted spot is also blocked, or the retry fails, it undoes
+		// the shift and cancels.
 		int nextId = GetNextObjectId (curObjectId);
 		int[] nextValues = GetTetrisValue (nextId);
 		
@@ -687,8 +687,14 @@ public class Manager : MonoBehaviour {
 				curJ--;
 				if (canMove ())
 				{
+					int curId = curObjectId;
 					resetPosition ();
 					goCircle ();
+					if (curObjectId == curId)
+					{
+						curJ++;
+						resetPosition ();
+					}
 				} else {
 					curJ++;
 				}

@@ -48,6 +48,11 @@ public class GameScreenTests : Session
 		Assert.True (Taps.Tap ('^'));
 		Assert.Equal (2, Game ().curObjectId);
 		Assert.Single (Blocks ().Select (b => b.row).Distinct ());
+
+		Taps.Tap ('v', 18);
+		Taps.Tap ('^');
+		Assert.Equal (2, Game ().curObjectId);
+		Assert.Equal (new[] { (1, 6), (1, 7), (1, 8), (1, 9) }, Blocks ().OrderBy (b => b).ToArray ());
 	}
 
 	[Fact]
