@@ -51,7 +51,8 @@ public class Manager : MonoBehaviour {
 	
 	public float speed;
 	/// <summary>
-	/// Ascending cleared-row counts; the level is the index of the band numAn falls into, plus one.
+	/// Ascending cleared-row counts; the level is the index of the band clearedRows falls into, plus
+	/// one.
 	/// </summary>
 	public int[] levelValues;
 	
@@ -86,7 +87,7 @@ public class Manager : MonoBehaviour {
 	/// Total rows cleared this game; drives the level, whereas score grows by the square of rows
 	/// cleared per lock.
 	/// </summary>
-	private int numAn = 0;
+	private int clearedRows = 0;
 	
 	// Use this for initialization
 	void Start () {
@@ -420,25 +421,25 @@ public class Manager : MonoBehaviour {
 		}
 	}
 	
-	void showBonus(int bonus, Vector3 anPos)
+	void showBonus(int bonus, Vector3 bonusPos)
 	{
-		ArrayList sccores = new ArrayList ();
+		ArrayList bonuses = new ArrayList ();
 		
 		// Bonus is always at least 1 here, so no zero case is needed.
 		while (bonus > 0) {
-			sccores.Add (bonus % 10);
+			bonuses.Add (bonus % 10);
 			bonus /= 10;
 		}
 		
 		// Digit 10 is a sign sprite placed left of the digits.
-		sccores.Add (10);
+		bonuses.Add (10);
 		
-		bonusGO = new GameObject[sccores.Count];
-		bonusGO [0] = Instantiate (gameObjectNumbers [(int)sccores [0]], anPos, Quaternion.identity) as GameObject;
+		bonusGO = new GameObject[bonuses.Count];
+		bonusGO [0] = Instantiate (gameObjectNumbers [(int)bonuses [0]], bonusPos, Quaternion.identity) as GameObject;
 		float lengths = bonusGO [0].GetComponent<Renderer>().bounds.size.x;
 		
-		for (int i = 1; i < sccores.Count; i++) {
-			bonusGO [i] = Instantiate (gameObjectNumbers [(int)sccores [i]], anPos + new Vector3 (-lengths, 0, 0), Quaternion.identity) as GameObject;
+		for (int i = 1; i < bonuses.Count; i++) {
+			bonusGO [i] = Instantiate (gameObjectNumbers [(int)bonuses [i]], bonusPos + new Vector3 (-lengths, 0, 0), Quaternion.identity) as GameObject;
 			lengths += bonusGO [i].GetComponent<Renderer>().bounds.size.x;
 		}
 		for (int i = 0; i < bonusGO.Length; i++) {
@@ -523,7 +524,7 @@ public class Manager : MonoBehaviour {
 				AudioSource.PlayClipAtPoint (lockClip, transform.position);
 			}
 			
-			getKQ ();
+			clearFullRows ();
 			
 			isEndDown = true;
 			// Stops a held down button from moving the next piece until that touch is released.
@@ -550,14 +551,14 @@ public class Manager : MonoBehaviour {
 	
 	
 	// get BONUS
-	void getKQ()
+	void clearFullRows()
 	{
 		// Scans rows 1..20 bottom-up. After a clear, curRow is not advanced, so the rows shifted
 		// into it are checked again.
 		int curRow = 1;
-		int kq = 0;
+		int fullRows = 0;
 		
-		Vector3 anPos = Vector3.zero;
+		Vector3 bonusPos = Vector3.zero;
 		
 		while (curRow <= initI) {
 			bool isFull = true;
@@ -573,22 +574,22 @@ public class Manager : MonoBehaviour {
 				continue;
 			}
 			
-			kq += 1;
-			numAn += 1;
+			fullRows += 1;
+			clearedRows += 1;
 			for (int j = 1; j <= 10; j++) {
-				GameObject no = gridObjects[curRow, j];
+				GameObject block = gridObjects[curRow, j];
 				// The fifth column's block sets where the bonus number appears; with several
 				// cleared rows, the last one wins.
 				if (j == 5) 
 				{
-					anPos = no.transform.position;
+					bonusPos = block.transform.position;
 				}
 				if (j % 2 == 0)
 				{
-					Instantiate(partical, no.transform.position, Quaternion.identity);
+					Instantiate(partical, block.transform.position, Quaternion.identity);
 				}
 				
-				PoolManager.Pools [EncryptManager.getInstance ().decode ("KTQnAgUHCio9Dw==")].Despawn(no.transform);
+				PoolManager.Pools [EncryptManager.getInstance ().decode ("KTQnAgUHCio9Dw==")].Despawn(block.transform);
 				
 				gridObjects[curRow, j] = null;
 				
@@ -609,12 +610,12 @@ public class Manager : MonoBehaviour {
 				AudioSource.PlayClipAtPoint (clearClip, transform.position);
 			}
 		}
-		if (kq > 0) {
+		if (fullRows > 0) {
 			// Clearing 1, 2, 3 or 4 rows at once scores 1, 4, 9 or 16.
-			int bonus = kq * kq;
+			int bonus = fullRows * fullRows;
 			score += bonus;
 			drawScore ();
-			showBonus(bonus, anPos);
+			showBonus(bonus, bonusPos);
 		}
 	}
 	
@@ -627,8 +628,8 @@ public class Manager : MonoBehaviour {
 	void countLevel()
 	{
 		for (int i = 0; i < levelValues.Length - 1; i++) {
-			// numAn beyond the last band matches no range, so level stays at its last value.
-			if (numAn >= levelValues[i] && numAn < levelValues[i + 1])
+			// clearedRows beyond the last band matches no range, so level stays at its last value.
+			if (clearedRows >= levelValues[i] && clearedRows < levelValues[i + 1])
 			{
 				level = i + 1;
 				break;
