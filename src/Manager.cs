@@ -270,10 +270,8 @@ public class Manager : MonoBehaviour {
 		case 8: return 9;
 		case 9: return 10;
 		case 10: return 7;
-		// These two entries return constants: 11 for id 11, whose cycle has one orientation, and
-		// 13 for id 12.
-		case 11: return nextI;
-		case 12: return nextJ;
+		case 11: return 11;
+		case 12: return 13;
 		case 13: return 14;
 		case 14: return 15;
 		case 15: return 12;
@@ -451,7 +449,7 @@ public class Manager : MonoBehaviour {
 	
 	/// <summary>
 	/// Marks the border with one shared empty object: bottom row 0, top row 21, column 0 and column
-	/// 11. Column index nextI is 11, the right wall.
+	/// 11.
 	/// </summary>
 	void initValue()
 	{
@@ -462,7 +460,7 @@ public class Manager : MonoBehaviour {
 		}
 		for (int j = 0; j < numH; j++) {
 			gridObjects [j, 0] = initGO;
-			gridObjects [j, nextI] = initGO;
+			gridObjects [j, (int)numW - 1] = initGO;
 		}
 	}
 	
