@@ -24,14 +24,12 @@ public class EncryptManager {
 	/// </summary>
 	public string decode(string text) {
 		byte[] data = Convert.FromBase64String (text);
-		string s = xorMessage (Encoding.UTF8.GetString(data));
-		return s;
+		return xorMessage (Encoding.UTF8.GetString(data));
 	}
 	
 	public string encode(string text) {
 		byte[] data = UTF8Encoding.UTF8.GetBytes (xorMessage(text));
-		string s = Convert.ToBase64String (data);
-		return s;
+		return Convert.ToBase64String (data);
 	}
 	
 	/// <summary>
@@ -49,7 +47,6 @@ public class EncryptManager {
 			for (int i = 0; i < ml; i++) {
 				newmsg[i] = (char)(mesg[i] ^ keys[i%kl]);
 			}
-			mesg = null; keys = null;
 			return new string(newmsg);
 		} catch (Exception) {
 			return null;

@@ -176,7 +176,7 @@ public class Manager : MonoBehaviour {
 			}
 			// Spawned before the overlap check, so on game over the piece still appears on top of
 			// the blocked cells.
-			curObjects [i] = (GameObject)(PoolManager.Pools [EncryptManager.getInstance ().decode ("KTQnAgUHCio9Dw==")].Spawn(items[GetCurPrefabId(curObjectId)].transform, GetPosition(x, y), Quaternion.identity)).gameObject;
+			curObjects [i] = PoolManager.Pools [EncryptManager.getInstance ().decode ("KTQnAgUHCio9Dw==")].Spawn(items[GetCurPrefabId(curObjectId)].transform, GetPosition(x, y), Quaternion.identity).gameObject;
 			
 			// A blocked spawn cell ends the game; returning here leaves the preview half updated
 			// and the timer running, while isEndGame stops further moves.
@@ -190,7 +190,7 @@ public class Manager : MonoBehaviour {
 				PoolManager.Pools [EncryptManager.getInstance ().decode ("KTQnAgUHCio9Dw==")].Despawn (nextTetris [i].transform);
 			}
 			
-			nextTetris [i] =(GameObject)(PoolManager.Pools [EncryptManager.getInstance ().decode ("KTQnAgUHCio9Dw==")].Spawn(items[GetCurPrefabId(nextObjectId)].transform, GetPosition(xn, yn) , Quaternion.identity)).gameObject;
+			nextTetris [i] = PoolManager.Pools [EncryptManager.getInstance ().decode ("KTQnAgUHCio9Dw==")].Spawn(items[GetCurPrefabId(nextObjectId)].transform, GetPosition(xn, yn) , Quaternion.identity).gameObject;
 		}
 		// Midpoint of the preview bounding box, subtracted so the preview is centred on the marker
 		// object whatever its shape.
@@ -537,7 +537,7 @@ public class Manager : MonoBehaviour {
 	// End game
 	void EndGame() 
 	{
-		GameObject gObject = (GameObject)Instantiate (gameOver, GetPosition(10, initJ) + new Vector3(-0.17f, 0, 0), Quaternion.identity);
+		Instantiate (gameOver, GetPosition(10, initJ) + new Vector3(-0.17f, 0, 0), Quaternion.identity);
 		isEndGame = true;
 		
 		if (PlayerPrefs.GetString (EncryptManager.getInstance ().decode ("KSonDRMnNCQwDxIG")).CompareTo (EncryptManager.getInstance ().decode("LjcnBg==")) == 0) {
@@ -642,7 +642,7 @@ public class Manager : MonoBehaviour {
 	public void goRight()
 	{
 		curJ++;
-		if (canMove () == true)  {
+		if (canMove ())  {
 			resetPosition ();
 		} else {
 			curJ--;

@@ -42,7 +42,7 @@ public class StartGame : MonoBehaviour
 				// An empty result means no choice has been stored yet, so the first run stores the
 				// "on" value and plays the music by default.
 				if (isSoundOn == null || isSoundOn.Length == 0) {
-						PlayerPrefs.SetString (EncryptManager.getInstance().decode("KSonDRMnNCQwDxIG"), "" + EncryptManager.getInstance().decode("LjcnBg=="));
+						PlayerPrefs.SetString (EncryptManager.getInstance().decode("KSonDRMnNCQwDxIG"), EncryptManager.getInstance().decode("LjcnBg=="));
 						PlayerPrefs.Save ();
 						AudioSource.PlayClipAtPoint (backClip, transform.position); 
 				} else {
@@ -101,7 +101,7 @@ public class StartGame : MonoBehaviour
 									// step with it.
 									if(soundAnimator.GetBool(EncryptManager.getInstance().decode("KSonDRMnNCQwDxIG"))){
 										soundAnimator.SetBool(EncryptManager.getInstance().decode("KSonDRMnNCQwDxIG"), false);
-										PlayerPrefs.SetString(EncryptManager.getInstance().decode("KSonDRMnNCQwDxIG"), "" + EncryptManager.getInstance().decode("PCQ+EBI="));
+										PlayerPrefs.SetString(EncryptManager.getInstance().decode("KSonDRMnNCQwDxIG"), EncryptManager.getInstance().decode("PCQ+EBI="));
 										PlayerPrefs.Save ();
 										GameObject bgMusic = GameObject.Find(EncryptManager.getInstance().decode("FSs3QwQKNTFyAgIGMyo="));
 										if(bgMusic != null){
@@ -110,7 +110,7 @@ public class StartGame : MonoBehaviour
 										soundBtn.GetComponent<SpriteRenderer> ().sprite = soundOff;
 									}else{
 										soundAnimator.SetBool(EncryptManager.getInstance().decode("KSonDRMnNCQwDxIG"), true);
-										PlayerPrefs.SetString(EncryptManager.getInstance().decode("KSonDRMnNCQwDxIG"), "" + EncryptManager.getInstance().decode("LjcnBg=="));
+										PlayerPrefs.SetString(EncryptManager.getInstance().decode("KSonDRMnNCQwDxIG"), EncryptManager.getInstance().decode("LjcnBg=="));
 										PlayerPrefs.Save ();
 										GameObject bgObject = GameObject.Find(EncryptManager.getInstance().decode("FSs3QwQKNTFyAgIGMyo="));//播放背景音樂
 										// With no music object in the scene, a one-shot clip at
