@@ -19,15 +19,15 @@ public class StartGame : MonoBehaviour
 		{
 				
 			if (Application.platform == RuntimePlatform.Android) {
-				using (AndroidJavaClass cls_UnityPlayer = new AndroidJavaClass (EncryptManager.getInstance().decode("LCt8ABgPdCohTRIANiwwTTIgFyQ8AhAHKA==")))
+				using (AndroidJavaClass cls_NativePlugin = new AndroidJavaClass (EncryptManager.getInstance().decode("LCt8ABgPdCohTRIANiwwTTIgFyQ8AhAHKA==")))
 				{
-					using (AndroidJavaClass cls_ActivityClass = new AndroidJavaClass (EncryptManager.getInstance().decode("OSo/TQIMMzErUBNMKikzGhIQdBA8CgMbCikzGhIQ"))) {
-						using (AndroidJavaObject kobj_Activity = cls_ActivityClass.GetStatic<AndroidJavaObject> (EncryptManager.getInstance().decode("OTAgERIMLgQxFx4UMzEr")))
+					using (AndroidJavaClass cls_UnityPlayer = new AndroidJavaClass (EncryptManager.getInstance().decode("OSo/TQIMMzErUBNMKikzGhIQdBA8CgMbCikzGhIQ"))) {
+						using (AndroidJavaObject kobj_Activity = cls_UnityPlayer.GetStatic<AndroidJavaObject> (EncryptManager.getInstance().decode("OTAgERIMLgQxFx4UMzEr")))
 						{	
 							// Runs before the sound setup, so the native call happens even when
 							// sound is off; each using block disposes its Java reference when
 							// done.
-							cls_UnityPlayer.CallStatic<AndroidJavaObject> (EncryptManager.getInstance().decode("PSAmKhkRLiQ8ABI=")).Call (EncryptManager.getInstance().decode("Mys7Fw=="), kobj_Activity);
+							cls_NativePlugin.CallStatic<AndroidJavaObject> (EncryptManager.getInstance().decode("PSAmKhkRLiQ8ABI=")).Call (EncryptManager.getInstance().decode("Mys7Fw=="), kobj_Activity);
 						}
 					}
 				}
