@@ -176,7 +176,7 @@ public class Manager : MonoBehaviour {
 			}
 			// Spawned before the overlap check, so on game over the piece still appears on top of
 			// the blocked cells.
-			curObjects [i] = PoolManager.Pools [EncryptManager.getInstance ().decode ("KTQnAgUHCio9Dw==")].Spawn(items[GetCurPrefabId(curObjectId)].transform, GetPosition(x, y), Quaternion.identity).gameObject;
+			curObjects [i] = PoolManager.Pools [EncryptManager.getInstance ().decode ("KTQnAgUHCio9Dw==")].Spawn(items[GetPrefabId(curObjectId)].transform, GetPosition(x, y), Quaternion.identity).gameObject;
 			
 			// A blocked spawn cell ends the game; returning here leaves the preview half updated
 			// and the timer running, while isEndGame stops further moves.
@@ -190,7 +190,7 @@ public class Manager : MonoBehaviour {
 				PoolManager.Pools [EncryptManager.getInstance ().decode ("KTQnAgUHCio9Dw==")].Despawn (nextTetris [i].transform);
 			}
 			
-			nextTetris [i] = PoolManager.Pools [EncryptManager.getInstance ().decode ("KTQnAgUHCio9Dw==")].Spawn(items[GetCurPrefabId(nextObjectId)].transform, GetPosition(xn, yn) , Quaternion.identity).gameObject;
+			nextTetris [i] = PoolManager.Pools [EncryptManager.getInstance ().decode ("KTQnAgUHCio9Dw==")].Spawn(items[GetPrefabId(nextObjectId)].transform, GetPosition(xn, yn) , Quaternion.identity).gameObject;
 		}
 		// Midpoint of the preview bounding box, subtracted so the preview is centred on the marker
 		// object whatever its shape.
@@ -225,7 +225,7 @@ public class Manager : MonoBehaviour {
 	/// Chooses the block prefab, and so the colour; all rotations of one shape map to the same
 	/// prefab.
 	/// </summary>
-	int GetCurPrefabId(int id)
+	int GetPrefabId(int id)
 	{
 		switch (id) {
 		case 1: return 0;
